@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace EnChartPresentation
+{
+	/// <summary>海图控件</summary>
+	public partial class EnChart : ContentControl, IDisposable
+	{
+		public EnChart()
+		{
+			this.OnUnloadedHandler = new RoutedEventHandler(this.OnUnloaded);
+			this.OnLoadedHandler = new RoutedEventHandler(this.OnLoaded);
+			this.OnSizeChangedHandler = new SizeChangedEventHandler(this.OnSizeChanged);
+			this.OnRenderHandler = new ChartRenderHandler(this.OnRender);
+			// Only Loaded is wired here; size, unload and render handlers are added on load and
+			// removed on unload, so each load and unload cycle pairs them.
+			base.Loaded += this.OnLoadedHandler;
+		}
+
+		private void ReleaseManaged()
+		{
+			this.ReleaseUnmanaged();
+		}
+
+		private void ReleaseUnmanaged()
+		{
+		}
+
+		public EnChartContext Context
+		{
+			get
+			{
+				return (EnChartContext)base.GetValue(EnChart.ContextProperty);
+			}
+			set
+			{
+				base.SetValue(EnChart.ContextProperty, value);
+			}
+		}
+
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+			// In the designer no context is attached, so nothing is initialised.
+			if (DesignerProperties.GetIsInDesignMode(this))
+			{
+				return;
+			}
+			this.OnInitialize();
+			base.SizeChanged += this.OnSizeChangedHandler;
+			base.Unloaded += this.OnUnloadedHandler;
+			// Context is used without a null check, although OnInitialize allows it to be null.
+			this.Context.ChartRendered += this.OnRenderHandler;
+			using (List<IChartHandler>.Enumerator enumerator = this.Context.m_handlers.GetEnumerator())
+			{
+				if (enumerator.MoveNext())
+				{
+					do
+					{
+						IChartHandler chartHandler = enumerator.Current;
+						chartHandler.Init(this);
+					}
+					while (enumerator.MoveNext());
+				}
+			}
+		}
+
+		private void OnUnloaded(object sender, RoutedEventArgs e)
+		{
+			base.Unloaded -= this.OnUnloadedHandler;
+			base.SizeChanged -= this.OnSizeChangedHandler;
+			this.Context.ChartRendered -= this.OnRenderHandler;
+			using (List<IChartHandler>.Enumerator enumerator = this.Context.m_handlers.GetEnumerator())
+			{
+				if (enumerator.MoveNext())
+				{
+					do
+					{
+						IChartHandler chartHandler = enumerator.Current;
+						chartHandler.Release(this);
+					}
+					while (enumerator.MoveNext());
+				}
+			}
+		}
+
+		private void OnSizeChanged(object sender, SizeChangedEventArgs e)
+		{
+			if (this.Context == null)
+			{
+				return;
+			}
+			if (!e.WidthChanged && !e.HeightChanged)
+			{
+				return;
+			}
+			// The size is truncated to whole pixels, for example 640.7 becomes 640.
+			int width = (int)e.NewSize.Width;
+			int height = (int)e.NewSize.Height;
+			this.Context.SetChartSize(width, height);
+		}
+
+		private void checkAndResizeBuffer(int width, int height)
+		{
+			WriteableBitmap writeableBitmap = this.mWriteableBitmap;
+			// The bitmap is rebuilt only when its size changes, which avoids reallocation on every
+			// call.
+			if (writeableBitmap != null && writeableBitmap.PixelWidth.Equals(width) && this.mWriteableBitmap.PixelHeight.Equals(height))
+			{
+				return;
+			}
+			PixelFormat bgra = PixelFormats.Bgra32;
+			// The buffer is 32-bit BGRA at 96 DPI, so one device-independent unit equals one
+			// pixel.
+			WriteableBitmap writeableBitmap2 = new WriteableBitmap(width, height, 96.0, 96.0, bgra, null);
+			this.mWriteableBitmap = writeableBitmap2;
+			this.contentImage.Source = writeableBitmap2;
+		}
+
+		internal unsafe void OnInitialize()
+		{
+			if (this.Context == null)
+			{
+				return;
+			}
+			// Runs once: once the image exists, later loads skip this setup.
+			if (this.contentImage != null)
+			{
+				return;
+			}
+			int width;
+			// A non-zero context size wins; otherwise the control's current layout size is used,
+			// and that may be 0 before layout.
+			if (this.Context.Width != 0)
+			{
+				width = this.Context.Width;
+			}
+			else
+			{
+				width = (int)base.ActualWidth;
+			}
+			int height;
+			if (this.Context.Height != 0)
+			{
+				height = this.Context.Height;
+			}
+			else
+			{
+				height = (int)base.ActualHeight;
+			}
+			Image image = new Image();
+			this.contentImage = image;
+			// Stretch.None shows the bitmap pixel for pixel without scaling.
+			image.Stretch = Stretch.None;
+			base.Content = this.contentImage;
+			this.checkAndResizeBuffer(width, height);
+			// The native chart is told the size only once it exists.
+			if (this.Context.m_iChart != null)
+			{
+				this.Context.SetChartSize(width, height);
+			}
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				this.ReleaseManaged();
+			}
+			else
+			{
+				this.ReleaseUnmanaged();
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		private Image contentImage;
+
+		private WriteableBitmap mWriteableBitmap;
+
+		private RoutedEventHandler OnUnloadedHandler;
+
+		private RoutedEventHandler OnLoadedHandler;
+
+		private SizeChangedEventHandler OnSizeChangedHandler;
+
+		private ChartRenderHandler OnRenderHandler;
+
+		public static DependencyProperty ContextProperty = DependencyProperty.Register("Context", typeof(EnChartContext), typeof(EnChart), new PropertyMetadata());
+	}
+}

@@ -1,0 +1,28 @@
+namespace EnChartPresentation
+{
+	public class EncArc : EncObject
+	{
+		public EncArc()
+		{
+			this.radius = 0f;
+			this.start = 0f;
+			this.sweep = 0f;
+			this.unit = UnitType.Km;
+			// Position defaults to 0,0 and radius, start and sweep to zero, so an arc built
+			// without setting them has no extent.
+			this.longitude = (this.latitude = 0.0);
+		}
+
+		public float radius;
+
+		public float start;
+
+		public float sweep;
+
+		public UnitType unit;
+
+		public double longitude;
+
+		public double latitude;
+	}
+}

@@ -1,0 +1,29 @@
+namespace EnChartPresentation
+{
+	public class EncBearingArc : EncObject
+	{
+		public EncBearingArc()
+		{
+			// Bearing and dist place the arc relative to a reference point; all values start at
+			// zero.
+			this.radius = 0f;
+			this.start = 0f;
+			this.sweep = 0f;
+			this.unit = UnitType.Km;
+			this.bearing = 0.0;
+			this.dist = 0.0;
+		}
+
+		public float radius;
+
+		public float start;
+
+		public float sweep;
+
+		public UnitType unit;
+
+		public double bearing;
+
+		public double dist;
+	}
+}

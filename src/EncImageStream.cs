@@ -1,0 +1,81 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace EnChartPresentation
+{
+    /// <summary>
+    /// buf is unmanaged memory from the HGlobal heap and is freed when this object is disposed or
+    /// finalized.
+    /// </summary>
+    public class EncImageStream : EncObject
+    {
+        public IntPtr image;
+        public ImageType imageType;
+        public int width;
+        public int height;
+        public double l;
+        public double t;
+        public double r;
+        public double b;
+        internal bool isBuffer;
+        internal unsafe byte* buf;
+
+        /// <summary>
+        /// Clearing buf after freeing it means a second dispose does not free it twice.
+        /// </summary>
+        private unsafe void ReleaseBuffer()
+        {
+            byte* buffer = buf;
+            if (buffer != null)
+            {
+                Marshal.FreeHGlobal((IntPtr)buffer);
+                buf = null;
+            }
+        }
+
+        public unsafe EncImageStream()
+        {
+            imageType = ImageType.argb;
+            width = 0;
+            height = 0;
+            l = 0;
+            t = 0;
+            r = 0;
+            b = 0;
+            isBuffer = false;
+            buf = null;
+        }
+
+        /// <summary>
+        /// Both paths free the buffer first; the finally block makes sure base cleanup runs even if
+        /// freeing throws.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    ReleaseBuffer();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                try
+                {
+                    ReleaseBuffer();
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+using _iencx;
+
+namespace EnChartPresentation
+{
+	public partial class EncLayerEditor : IChartLayerEditor
+	{
+		public EncLayerEditor(EncLayer layer)
+		{
+			this.m_iLayer = layer;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool RemovePoint(Point target)
+		{
+			// Every edit fails quietly when the layer has no native handle.
+			if (this.m_iLayer.NativeLayer() == null)
+			{
+				return false;
+			}
+			// A point is removed only after it has been selected, and a failed selection returns
+			// false without touching the layer.
+			if (!this.Select(target))
+			{
+				return false;
+			}
+			return global::Module1.bpx(this.m_iLayer.NativeLayer()) == 1;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool Remove()
+		{
+			if (this.m_iLayer.NativeLayer() == null)
+			{
+				return false;
+			}
+			return global::Module1.bpy(this.m_iLayer.NativeLayer()) == 1;
+		}
+
+		public virtual unsafe IChartObjectInfo End()
+		{
+			if (this.m_iLayer.NativeLayer() == null)
+			{
+				return null;
+			}
+			void* obj = global::Module1.bpz(this.m_iLayer.NativeLayer());
+			// The native pointer is wrapped without a null check, so the returned info may hold
+			// null and report uint.MaxValue and ObjType.None.
+			return new EncObjectInfo((IEncLayerObj*)obj);
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		internal EncLayer m_iLayer;
+	}
+}
