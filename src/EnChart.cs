@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using CLRLiteC;
 
 namespace EnChartPresentation
 {
@@ -121,6 +122,22 @@ namespace EnChartPresentation
 			WriteableBitmap writeableBitmap2 = new WriteableBitmap(width, height, 96.0, 96.0, bgra, null);
 			this.mWriteableBitmap = writeableBitmap2;
 			this.contentImage.Source = writeableBitmap2;
+		}
+
+		/// <summary>
+		/// Copies the engine's rendered frame into the bitmap, resizing it to the frame.
+		/// </summary>
+		private unsafe void OnRender(object sender, EventArgs e)
+		{
+			int width = 0;
+			int height = 0;
+			byte* frame = util.NativeFrame(this.Context.m_iChart, &width, &height);
+			if (frame == null)
+			{
+				return;
+			}
+			this.checkAndResizeBuffer(width, height);
+			this.mWriteableBitmap.WritePixels(new Int32Rect(0, 0, width, height), (IntPtr)frame, width * height * 4, width * 4);
 		}
 
 		internal unsafe void OnInitialize()

@@ -52,6 +52,58 @@ public partial class EnChartContext : CLRViewModel, IDisposable
     /// </summary>
     private ChartRenderHandler renderedChartHandler;
 
+    /// <summary>
+    ///     render hook handed to the native chart; kept here so the engine's pointer stays valid
+    /// </summary>
+    private LayerRenderHandler renderHook;
+
+    public EnChartContext()
+    {
+        m_handlers = new List<IChartHandler>();
+        m_layers = new Dictionary<uint, IChartLayer>();
+        renderHook = (width, height) => RenderChart();
+    }
+
+    ~EnChartContext()
+    {
+        Dispose(false);
+    }
+
+    /// <summary>
+    ///     Create the native chart, initialize the layers added before and raise OnInitialized
+    /// </summary>
+    /// <returns> false when the native chart cannot be created</returns>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool Initialize()
+    {
+        m_iChart = util.NativeCreateChart(configPath, maxWidth, maxHeight, InteropHelpers.ColorToInt(background));
+        if (m_iChart == null) return false;
+        m_iLayerMng = util.NativeLayerMgr(m_iChart);
+        util.NativeSetRenderHook(m_iChart, Marshal.GetFunctionPointerForDelegate(renderHook));
+        foreach (var layer in m_layers.Values) layer.Init(this);
+        if (isInitializeRender) SetChartSize(width, height);
+        raise_OnInitialized(this, EventArgs.Empty);
+        GC.KeepAlive(this);
+        return true;
+    }
+
+    /// <summary>
+    ///     Release the recorded layers and destroy the native chart; safe to call again and from the finalizer
+    /// </summary>
+    private unsafe void Shutdown()
+    {
+        if (m_layers != null && m_iLayerMng != null)
+        {
+            foreach (var layer in m_layers.Values) layer.Release(this);
+        }
+
+        IEnChart* ptr = m_iChart;
+        if (ptr != null) util.NativeDestroyChart(ptr);
+        m_iChart = null;
+        m_iLayerMng = null;
+        GC.KeepAlive(this);
+    }
+
 
     /// <summary>
     /// Reached from the explicit Dispose path; both disposal paths end in the same Shutdown call,
@@ -188,21 +240,21 @@ public partial class EnChartContext : CLRViewModel, IDisposable
     {
         // The conversion is delegated to util; the KeepAlive only keeps this context reachable for
         // the duration of the call.
-        var result = util.ColorToInt(color);
+        var result = InteropHelpers.ColorToInt(color);
         GC.KeepAlive(this);
         return result;
     }
 
     public uint ColorToInt(Color color, double opacity)
     {
-        var result = util.ColorToInt(color, opacity);
+        var result = InteropHelpers.ColorToInt(color, opacity);
         GC.KeepAlive(this);
         return result;
     }
 
     public Color IntToColor(uint color)
     {
-        var result = util.IntToColor(color);
+        var result = InteropHelpers.IntToColor(color);
         GC.KeepAlive(this);
         return result;
     }
@@ -412,6 +464,100 @@ public partial class EnChartContext : CLRViewModel, IDisposable
         return result;
     }
 
+    /// <summary>
+    ///     set the native view size to width x height
+    /// </summary>
+    public unsafe void SetChartSize(int width, int height)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return;
+        util.NativeSetSize(ptr, width, height);
+        GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    ///     set origin point to lower left map
+    /// </summary>
+    /// <param name="origin">longitude latitude point</param>
+    /// <param name="isScreen">screen interpolate</param>
+    /// <returns> result</returns>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool SetLonLat(Point origin, [MarshalAs(UnmanagedType.U1)] bool isScreen)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeSetLonLat(ptr, origin.X, origin.Y, isScreen);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    /// <summary>
+    ///     move map by screen distance: +x left +y up, -x right -y down
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool MoveScreen(int x, int y)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeMoveScreen(ptr, x, y);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    /// <summary>
+    ///     Map zoom in
+    /// </summary>
+    /// <param name="time">zoom time 0: 2000ms, 1: 1000ms, 2: 500ms, 3: 1ms</param>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool ZoomIn(int time)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeZoomIn(ptr, time);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    /// <summary>
+    ///     Map zoom out
+    /// </summary>
+    /// <param name="time">zoom time 0: 2000ms, 1: 1000ms, 2: 500ms, 3: 1ms</param>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool ZoomOut(int time)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeZoomOut(ptr, time);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool DragBegin(Point pos)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeDragBegin(ptr, (float)pos.X, (float)pos.Y);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool DragMove(Point pos)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeDragMove(ptr, (float)pos.X, (float)pos.Y);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool DragEnd()
     {
@@ -460,6 +606,43 @@ public partial class EnChartContext : CLRViewModel, IDisposable
         return ZoomOut(0);
     }
 
+    /// <summary>
+    ///     Begin distance measuring at a screen point
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool CalBegin(Point pos, DistanceCalculatorOptions options)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        _t_color_ color;
+        var num = util.NativeCalBegin(ptr, (float)pos.X, (float)pos.Y, options.Color.ToNativeColor(&color), (int)options.UnitType, options.TextSize, (int)options.DistanceType);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool CalMove(Point pos)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeCalMove(ptr, (float)pos.X, (float)pos.Y);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool CalAddLoc(Point pos)
+    {
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        var num = util.NativeCalAddLoc(ptr, (float)pos.X, (float)pos.Y);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool CalEnd()
     {
@@ -492,6 +675,22 @@ public partial class EnChartContext : CLRViewModel, IDisposable
         var result = num == 1;
         GC.KeepAlive(this);
         return result;
+    }
+    /// <summary>
+    ///     screen point to longitude (X) and latitude (Y)
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool XY2LL(float x, float y, out Point lonLat)
+    {
+        lonLat = default;
+        IEnChart* ptr = m_iChart;
+        if (ptr == null) return false;
+        double lon = 0;
+        double lat = 0;
+        var num = util.NativeXY2LL(ptr, x, y, &lon, &lat);
+        if (num == 1) lonLat = new Point(lon, lat);
+        GC.KeepAlive(this);
+        return num == 1;
     }
     #endregion
     #region render

@@ -1,6 +1,8 @@
 using System;
 using System.Windows;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using CLRLiteC;
 
 namespace EnChartPresentation
 {
@@ -21,7 +23,7 @@ namespace EnChartPresentation
     /// </summary>
     public class OverlayLayerEx : EncLayer
     {
-        private unsafe EncOverlay* m_iOverlay;
+        private unsafe _iencx.IEncOverlay* m_iOverlay;
 
         private LayerRenderEvent m_renderevent;
 
@@ -42,6 +44,15 @@ namespace EnChartPresentation
                 m_renderHandler = OnRender;
             }
             catch (Exception) { Dispose(true); throw; }
+        }
+
+        /// <summary>
+        /// Creates the native layer and hands it m_renderHandler, so LayerRendered fires on each render.
+        /// </summary>
+        public override unsafe void Init(EnChartContext context)
+        {
+            base.Init(context);
+            util.NativeSetLayerRender(m_iLayer, Marshal.GetFunctionPointerForDelegate(m_renderHandler));
         }
 
         /// <summary>

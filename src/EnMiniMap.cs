@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Windows.Media.Animation;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using CLRLiteC;
 
 namespace EnChartPresentation
 {
@@ -83,6 +84,18 @@ namespace EnChartPresentation
                 Context.m_context.ChartRendered -= OnRenderHandler;
                 Unloaded -= OnUnloadedHandler;
             }
+        }
+
+        /// <summary>
+        /// Copies the engine's mini map frame into the bitmap.
+        /// </summary>
+        unsafe void OnRender(object sender, EventArgs e)
+        {
+            int width = 0;
+            int height = 0;
+            byte* frame = util.NativeMinimapFrame(Context.m_iMinimap, &width, &height);
+            if (frame == null) return;
+            mWriteableBitmap.WritePixels(new Int32Rect(0, 0, width, height), (IntPtr)frame, width * height * 4, width * 4);
         }
 
         void OnInitialize()

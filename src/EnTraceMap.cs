@@ -79,6 +79,15 @@ namespace EnChartPresentation
             }
         }
 
+        /// <summary>
+        /// The trace map is not supported yet (EnChartContext.CreateTracemap): its native map is
+        /// never created, so there is no frame to copy.
+        /// </summary>
+        unsafe void OnRender(object sender, EventArgs e)
+        {
+            if (Context == null || Context.m_iTracemap == null) return;
+        }
+
         void OnInitialize()
         {
             if (Context == null) return;

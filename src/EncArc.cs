@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
 	public class EncArc : EncObject
@@ -24,5 +26,11 @@ namespace EnChartPresentation
 		public double longitude;
 
 		public double latitude;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool Build(EncLayer layer)
+		{
+			return this.BuildNative(layer, ObjType.Arc, new double[] { this.longitude, this.latitude }, new double[] { this.radius, this.start, this.sweep, (int)this.unit });
+		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
 	public class EncBearingArc : EncObject
@@ -25,5 +27,11 @@ namespace EnChartPresentation
 		public double bearing;
 
 		public double dist;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool Build(EncLayer layer)
+		{
+			return this.BuildNative(layer, ObjType.BearingArc, null, new double[] { this.radius, this.start, this.sweep, (int)this.unit, this.bearing, this.dist });
+		}
 	}
 }

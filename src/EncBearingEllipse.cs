@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
 	public class EncBearingEllipse : EncObject
@@ -23,5 +25,11 @@ namespace EnChartPresentation
 		public UnitType unit;
 
 		public float rot;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool Build(EncLayer layer)
+		{
+			return this.BuildNative(layer, ObjType.BearingEllipse, null, new double[] { this.bearing, this.dist, this.rad_w, this.rad_h, (int)this.unit, this.rot });
+		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
 	public class EncBearingImage : EncObject
@@ -22,5 +24,11 @@ namespace EnChartPresentation
 		public double dist;
 
 		public UnitType unit;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool Build(EncLayer layer)
+		{
+			return this.BuildNative(layer, ObjType.BearingImage, null, new double[] { this.cx, this.cy, this.bearing, this.dist, (int)this.unit }, this.image);
+		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
 	public class EncBearingPoint : EncObject
@@ -20,5 +22,11 @@ namespace EnChartPresentation
 		public float size;
 
 		public UnitType unit;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool Build(EncLayer layer)
+		{
+			return this.BuildNative(layer, ObjType.BearingPoint, null, new double[] { (int)this.Ext, this.bearing, this.distance, this.size, (int)this.unit });
+		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
 	public class EncBearingSector : EncObject
@@ -32,5 +34,11 @@ namespace EnChartPresentation
 		public double bearing;
 
 		public double dist;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool Build(EncLayer layer)
+		{
+			return this.BuildNative(layer, ObjType.BearingSector, null, new double[] { (int)this.sectorType, this.radius, this.rad_i, this.rad_o, this.start, this.sweep, (int)this.unit, this.bearing, this.dist });
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using _iencx;
 using System.Runtime.CompilerServices;
 
@@ -47,5 +48,11 @@ public class EncBearingSymbol : EncObject
         lat = 0.0;
         // This overload carries only a bearing; bFixedPos is true and lon and lat stay 0.
         bFixedPos = true;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public override bool Build(EncLayer layer)
+    {
+        return BuildNative(layer, ObjType.BearingSymbol, new double[] { lon, lat }, new double[] { (int)trackType, speed, course, heading, cx, cy, bearing, bFixedPos ? 1 : 0 }, symbol);
     }
 }

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System.Windows.Media;
 using _iencx;
 
@@ -44,5 +45,11 @@ public class EncBearingTrack : EncObject
         lat = 0.0;
         // Without a position the bearing track is flagged fixed, and lon and lat stay 0.
         bFixedPos = true;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public override bool Build(EncLayer layer)
+    {
+        return BuildNative(layer, ObjType.BearingTrack, new double[] { lon, lat }, new double[] { text, textSize, InteropHelpers.ColorToInt(textColor), bearing, radius, (int)unit, bFixedPos ? 1 : 0 });
     }
 }

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System;
 using System.Windows;
 using System.Runtime.CompilerServices;
@@ -52,4 +53,10 @@ public class EncCurve : EncObject, IEncEdges
         return this;
     }
     #endregion
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public override bool Build(EncLayer layer)
+    {
+        return BuildNative(layer, ObjType.Curve, LonLat(points), null);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using _iencx;
 
 namespace EnChartPresentation;
@@ -21,5 +22,11 @@ public class EncEllipse : EncObject
         rad_h = 0.0f;
         unit = UnitType.M;
         rot = 0.0f;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public override bool Build(EncLayer layer)
+    {
+        return BuildNative(layer, ObjType.Ellipse, new double[] { longitude, latitude }, new double[] { rad_w, rad_h, (int)unit, rot });
     }
 }

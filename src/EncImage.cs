@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
     public class EncImage : EncObject
@@ -34,6 +36,12 @@ namespace EnChartPresentation
             cy = -1;
             longitude = 0;
             latitude = 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Image, new double[] { longitude, latitude }, new double[] { cx, cy }, image);
         }
     }
 }

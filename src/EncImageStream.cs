@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using CLRLiteC;
 
 namespace EnChartPresentation
 {
@@ -45,6 +46,30 @@ namespace EnChartPresentation
             b = 0;
             isBuffer = false;
             buf = null;
+        }
+
+        ~EncImageStream()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Copies width x height ARGB pixels from image into buf, which this object owns, and hands
+        /// them to the engine with the object.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override unsafe bool Build(EncLayer layer)
+        {
+            int size = width * height * 4;
+            ReleaseBuffer();
+            buf = (byte*)Marshal.AllocHGlobal(size);
+            Buffer.MemoryCopy((void*)image, buf, size, size);
+            isBuffer = true;
+            if (!BuildNative(layer, ObjType.ImageStream, new double[] { l, t, r, b }, new double[] { (int)imageType, width, height }))
+            {
+                return false;
+            }
+            return util.NativeSetObjectImage((_iencx.IEncLayerObj*)m_iObj, buf, width, height) == 1;
         }
 
         /// <summary>

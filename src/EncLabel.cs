@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System;
 using System.Windows.Media;
 
@@ -46,6 +47,12 @@ namespace EnChartPresentation
             position = TextPosition.Middle;
             index = 0;
             size = 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Label, null, new double[] { InteropHelpers.ColorToInt(textColor), (int)encoding, (int)position, index, size }, text);
         }
     }
 }

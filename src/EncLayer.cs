@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using _iencx;
+using CLRLiteC;
 
 namespace EnChartPresentation
 {
@@ -49,6 +50,81 @@ namespace EnChartPresentation
 			{
 				this.isOverrideRender = value;
 			}
+		}
+
+		public virtual uint ID
+		{
+			get
+			{
+				return this._id;
+			}
+		}
+
+		/// <summary>
+		/// Creates the native layer in the context's layer manager.
+		/// </summary>
+		public virtual unsafe void Init(EnChartContext context)
+		{
+			this.m_iLayer = util.NativeAddLayer(context.m_iLayerMng, this._id, this._show, this.isOverrideRender);
+		}
+
+		public virtual unsafe void Release(EnChartContext context)
+		{
+			if (this.OnRelease())
+			{
+				util.NativeRemoveLayer(context.m_iLayerMng, this.m_iLayer);
+				this.m_iLayer = null;
+			}
+		}
+
+		/// <summary>
+		/// Gives the object its default paint when it has none and builds it on this layer.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool AddObject(IChartObject item)
+		{
+			EncObject obj = (EncObject)item;
+			obj.Initialize();
+			return obj.Build(this);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool RemoveObject(uint id)
+		{
+			if (this.m_iLayer == null)
+			{
+				return false;
+			}
+			return util.NativeRemoveObject(this.m_iLayer, id) == 1;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool RemovePeriodObject(uint id)
+		{
+			if (this.m_iLayer == null)
+			{
+				return false;
+			}
+			return util.NativeRemovePeriodObject(this.m_iLayer, id) == 1;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool SelectClear(uint id, [MarshalAs(UnmanagedType.U1)] bool isAll)
+		{
+			if (this.m_iLayer == null)
+			{
+				return false;
+			}
+			return util.NativeSelectClear(this.m_iLayer, id, isAll) == 1;
+		}
+
+		public virtual unsafe ObjectStatus SetShowObject(uint id, [MarshalAs(UnmanagedType.U1)] bool show)
+		{
+			if (this.m_iLayer == null)
+			{
+				return ObjectStatus.None;
+			}
+			return (ObjectStatus)util.NativeSetShowObject(this.m_iLayer, id, show);
 		}
 
 		public virtual ObjectStatus SetShowObject(uint id)

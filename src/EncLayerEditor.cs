@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows;
 using _iencx;
+using CLRLiteC;
 
 namespace EnChartPresentation
 {
@@ -10,6 +11,19 @@ namespace EnChartPresentation
 		public EncLayerEditor(EncLayer layer)
 		{
 			this.m_iLayer = layer;
+		}
+
+		/// <summary>
+		/// Selects the object with a point nearest the screen point.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool Select(Point target)
+		{
+			if (this.m_iLayer.NativeLayer() == null)
+			{
+				return false;
+			}
+			return util.NativeSelect(this.m_iLayer.NativeLayer(), (float)target.X, (float)target.Y) == 1;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

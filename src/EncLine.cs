@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
     public class EncLine : EncObject
@@ -67,6 +69,12 @@ namespace EnChartPresentation
             startArrow = false;
             goalArrow = false;
             arrowHeadSize = 8.0f;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Line, new double[] { slon, slat, elon, elat }, new double[] { (int)unit, isArrowLine ? 1 : 0, isArrow ? 1 : 0, startArrow ? 1 : 0, goalArrow ? 1 : 0, arrowHeadSize });
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Windows;
+using _iencx;
+using CLRLiteC;
 
 namespace EnChartPresentation
 {
@@ -23,6 +26,47 @@ namespace EnChartPresentation
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public abstract bool Build(EncLayer layer);
+
+		/// <summary>
+		/// Builds this object on the layer's native layer with its paint and flags; points are
+		/// longitude/latitude pairs. The engine's id is kept, so a later Build replaces the object.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected unsafe bool BuildNative(EncLayer layer, ObjType type, double[] points, double[] values, params string[] texts)
+		{
+			IEncLayer* native = layer.NativeLayer();
+			if (native == null)
+			{
+				return false;
+			}
+			_t_color_ color;
+			IEncLayerObj* obj = util.NativeAddObject(native, this._id, (int)type, this._owner, this._order, this._isShow, this._isSelect, this.paint.ToNativeColor(&color), points, values, texts);
+			this.m_iObj = obj;
+			if (obj == null)
+			{
+				return false;
+			}
+			this._id = global::Module1.brg(obj);
+			return true;
+		}
+
+		/// <summary>
+		/// Longitude/latitude pairs of the points (X = longitude); null for no points.
+		/// </summary>
+		internal static double[] LonLat(Point[] points)
+		{
+			if (points == null)
+			{
+				return null;
+			}
+			double[] result = new double[points.Length * 2];
+			for (int i = 0; i < points.Length; i++)
+			{
+				result[i * 2] = points[i].X;
+				result[i * 2 + 1] = points[i].Y;
+			}
+			return result;
+		}
 
 		private void ReleaseManaged()
 		{

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using _iencx;
 
 namespace EnChartPresentation;
@@ -24,5 +25,11 @@ public class EncOwnship : EncObject
         heading = 0.0f;
         cx = -1;
         cy = -1;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public override bool Build(EncLayer layer)
+    {
+        return BuildNative(layer, ObjType.Ownship, new double[] { lon, lat }, new double[] { speed, course, heading, cx, cy }, symbol);
     }
 }

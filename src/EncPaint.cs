@@ -36,6 +36,24 @@ namespace EnChartPresentation
 			return b;
 		}
 
+		/// <summary>
+		/// Fills the native paint: colours packed by InteropHelpers.ColorToInt, styles as numbers.
+		/// </summary>
+		internal unsafe void Build(_t_color_* b)
+		{
+			b->IsStroke = this.IsStroke;
+			b->LineColor = InteropHelpers.ColorToInt(this.LineColor);
+			b->StrokeWidth = this.StrokeWidth;
+			b->StrokeType = (int)this.StrokeType;
+			b->StrokeStyle = (int)this.StrokeStyle;
+			b->UserStrokeStyle = this.UserStrokeStyle;
+			b->IsFill = this.IsFill;
+			b->FillColor = InteropHelpers.ColorToInt(this.FillColor);
+			b->FillType = (int)this.FillType;
+			b->FillStyle = (int)this.FillStyle;
+			b->UserFillStyle = this.UserFillStyle;
+		}
+
 		public bool IsStroke;
 
 		public Color LineColor;

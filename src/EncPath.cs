@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System;
 using System.Windows;
 using System.Runtime.CompilerServices;
@@ -45,6 +46,12 @@ namespace EnChartPresentation
         {
             this.points = points;
             return this;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Path, LonLat(points), null);
         }
     }
 }

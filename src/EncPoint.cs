@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
     public class EncPoint : EncObject
@@ -37,6 +39,12 @@ namespace EnChartPresentation
             latitude = 0;
             size = 5;
             unit = UnitType.M;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Point, new double[] { longitude, latitude }, new double[] { (int)Ext, size, (int)unit });
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
     public class EncRectangle : EncObject
@@ -37,6 +39,12 @@ namespace EnChartPresentation
             r = 0;
             b = 0;
             rot = 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Rectangle, new double[] { l, t, r, b }, new double[] { rot });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System.Windows;
 
 namespace EnChartPresentation
@@ -67,6 +68,12 @@ namespace EnChartPresentation
             unit = UnitType.M;
             longitude = 0;
             latitude = 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Sector, new double[] { longitude, latitude }, new double[] { (int)sectorType, radius, rad_i, rad_o, start, sweep, (int)unit });
         }
     }
 }

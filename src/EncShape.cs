@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Media;
 
@@ -39,5 +40,13 @@ namespace EnChartPresentation
 		public bool IsBackground;
 
 		public bool IsShow;
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool Build(EncLayer layer)
+		{
+			// The engine is handed the base IsShow, which this class's own IsShow field hides.
+			base.IsShow = this.IsShow;
+			return this.BuildNative(layer, ObjType.Shape, null, new double[] { this.FileNameEncoding.CodePage, this.NameField, (int)this.Encoding, this.LongLatFlags, InteropHelpers.ColorToInt(this.TextColor), this.IsBackground ? 1 : 0 }, this.FileName, this.ESPGCode);
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System;
 using System.Windows.Media;
 
@@ -59,6 +60,12 @@ namespace EnChartPresentation
             longitude = 0;
             latitude = 0;
             isBackground = false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Text, new double[] { longitude, latitude }, new double[] { InteropHelpers.ColorToInt(textColor), (int)encoding, (int)position, size, isBackground ? 1 : 0 }, text);
         }
     }
 }

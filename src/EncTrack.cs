@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace EnChartPresentation
 {
     public class EncTrack : EncObject
@@ -65,6 +67,12 @@ namespace EnChartPresentation
             // described above.
             cx = -1;
             cy = -1;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.Track, new double[] { lon, lat }, new double[] { (int)trackType, speed, course, heading, cx, cy }, symbol);
         }
     };
 }

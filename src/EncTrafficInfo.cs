@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System;
 using System.Windows;
 using System.Collections.Generic;
@@ -36,6 +37,12 @@ namespace EnChartPresentation
         {
             this.points = points;
             return this;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Build(EncLayer layer)
+        {
+            return BuildNative(layer, ObjType.TrafficInfo, LonLat(points), new double[] { isText ? 1 : 0, isLine ? 1 : 0, gap });
         }
     }
 }

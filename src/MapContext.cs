@@ -3,6 +3,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
 using _iencx;
+using CLRLiteC;
 
 namespace EnChartPresentation;
 
@@ -22,6 +23,17 @@ public partial class EnMiniMapContext : ContentControl, IDisposable
     ///     mini map options
     /// </summary>
     internal MinimapOptions m_options;
+
+    /// <summary>
+    ///     Mini map of the chart, created by the native chart from the options
+    /// </summary>
+    public unsafe EnMiniMapContext(EnChartContext context, MinimapOptions options)
+    {
+        m_context = context;
+        m_options = options;
+        m_iMinimap = util.NativeCreateMinimap(context.m_iChart, options.lon, options.lat, options.width, options.height, options.scale,
+            options.dueTime, (int)options.position, options.isMove, options.isOwnship, options.isTrack, options.isShow);
+    }
 
     /// <summary>
     /// Empty; both disposal paths end here, so no native minimap teardown happens in this code.
@@ -51,6 +63,17 @@ public partial class EnMiniMapContext : ContentControl, IDisposable
         return SetShow(true, true, true);
     }
 
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool SetShow([MarshalAs(UnmanagedType.U1)] bool boxShow, [MarshalAs(UnmanagedType.U1)] bool symShow, [MarshalAs(UnmanagedType.U1)] bool sideShow)
+    {
+        _iencx.IEncMinimap* ptr = m_iMinimap;
+        if (ptr == null) return false;
+        var num = util.NativeMinimapShow(ptr, boxShow, symShow, sideShow);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
     /// <summary>
     ///     Move map point<br />
     /// </summary>
@@ -62,6 +85,16 @@ public partial class EnMiniMapContext : ContentControl, IDisposable
     {
         // Screen interpolation defaults to false.
         return Move(origin, false);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool Move(System.Windows.Point origin, [MarshalAs(UnmanagedType.U1)] bool interpolate)
+    {
+        _iencx.IEncMinimap* ptr = m_iMinimap;
+        if (ptr == null) return false;
+        var num = util.NativeMinimapMove(ptr, origin.X, origin.Y, interpolate);
+        var result = num == 1;
+        GC.KeepAlive(this);
+        return result;
     }
     #region Dispose
 
@@ -112,6 +145,13 @@ public class EnTraceMapContext : CLRViewModel, IDisposable
     ///     mini map options
     /// </summary>
     internal MinimapOptions m_options;
+
+    /// <remarks>Not supported feature yet: the native trace map is not created</remarks>
+    public EnTraceMapContext(EnChartContext context, MinimapOptions options)
+    {
+        m_context = context;
+        m_options = options;
+    }
 
     /// <summary>
     /// Both teardown methods are empty, so disposing this context releases nothing.
