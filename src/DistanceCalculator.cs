@@ -134,11 +134,12 @@ public class DistanceHandler : HandlerBase
     {
         var enChart = (EnChart)sender;
         var mousePos = e.GetPosition(enChart);
-        // Detaching before CalEnd returns the chart to its idle state, where only OnBegin listens;
-        // OnBegin is not reattached here.
+        // Detaching before CalEnd returns the chart to its idle state, where only OnBegin listens,
+        // so the next left click starts a new measurement.
         enChart.MouseMove -= OnMoveHandler;
         enChart.MouseLeftButtonDown -= OnAddHandler;
         enChart.MouseRightButtonDown -= OnEndHandler;
+        enChart.MouseLeftButtonDown += OnBeginHandler;
         Handler(enChart, 2, mousePos);
     }
 }
