@@ -112,9 +112,6 @@ namespace EnChartPresentation
                 // Stretch.None keeps the image at pixel size, so it is never scaled.
                 contentImage.Stretch = Stretch.None;
                 contentImage.Source = mWriteableBitmap;
-                // This adds the Loaded handler a second time, so OnLoaded then runs twice on each
-                // later load.
-                Loaded += OnLoadedHandler;
                 Content = contentImage;
             }
         }

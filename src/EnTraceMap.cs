@@ -99,9 +99,6 @@ namespace EnChartPresentation
                 contentImage = new Image();
                 contentImage.Stretch = Stretch.None;
                 contentImage.Source = mWriteableBitmap;
-                // This adds the Loaded handler again, so OnLoaded then runs twice on each later
-                // load.
-                Loaded += OnLoadedHandler;
                 Content = contentImage;
             }
         }
