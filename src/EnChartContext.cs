@@ -238,7 +238,7 @@ public partial class EnChartContext : CLRViewModel, IDisposable
     #region Method
     public uint ColorToInt(Color color)
     {
-        // The conversion is delegated to util; the KeepAlive only keeps this context reachable for
+        // The conversion is delegated to InteropHelpers; the KeepAlive only keeps this context reachable for
         // the duration of the call.
         var result = InteropHelpers.ColorToInt(color);
         GC.KeepAlive(this);
@@ -676,6 +676,7 @@ public partial class EnChartContext : CLRViewModel, IDisposable
         GC.KeepAlive(this);
         return result;
     }
+
     /// <summary>
     ///     screen point to longitude (X) and latitude (Y)
     /// </summary>
