@@ -132,7 +132,7 @@ namespace CLRLiteC
 
     public static unsafe class util
     {
-        private const float SelectRadius = 5f;
+        private const double SelectRadius = 5;
 
         private static readonly Dictionary<nint, object> handles = new Dictionary<nint, object>();
 
@@ -494,7 +494,7 @@ namespace CLRLiteC
                     var dx = (item.Points[i] - chart.Lon) / chart.Res - x;
                     var dy = chart.Height - (item.Points[i + 1] - chart.Lat) / chart.Res - y;
                     if (dx * dx + dy * dy > nearest) continue;
-                    nearest = (float)(dx * dx + dy * dy);
+                    nearest = dx * dx + dy * dy;
                     layer.Selected = item;
                     layer.SelectedPoint = i;
                 }
