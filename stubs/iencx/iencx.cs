@@ -138,7 +138,7 @@ namespace CLRLiteC
 
         private static nint lastHandle;
 
-        internal static nint AddHandle(object item)
+        private static nint AddHandle(object item)
         {
             lock (handles)
             {
@@ -584,7 +584,7 @@ namespace CLRLiteC
             return new[] { chart.Lon + x * chart.Res, chart.Lat + (chart.Height - y) * chart.Res };
         }
 
-        internal static Obj Find(Layer layer, uint id)
+        private static Obj Find(Layer layer, uint id)
         {
             return layer.Objects.Find(item => item.Id == id);
         }
