@@ -20,13 +20,17 @@ namespace EnChartPresentation
 
 		private void ReleaseManaged()
 		{
+			// Each source is detached before the list is cleared, since Release does nothing
+			// afterwards.
+			foreach (object source in this.sources)
+			{
+				this.OnRelease(source);
+			}
 			this.ReleaseSources();
 		}
 
 		private void ReleaseSources()
 		{
-			// Clearing the list does not call OnRelease, so handlers still attached to sources
-			// stay attached.
 			this.sources.Clear();
 			this.isDisposed = true;
 		}

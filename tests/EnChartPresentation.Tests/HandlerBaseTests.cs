@@ -39,16 +39,17 @@ namespace EnChartPresentation.Tests
         }
 
         [Fact]
-        public void DisposedHandlerNeitherInitsNorReleases()
+        public void DisposeReleasesEachSourceThenNeitherInitsNorReleases()
         {
             var handler = new RecordingHandler();
             handler.Init("chart");
+            handler.Init("map");
 
             handler.Dispose();
             handler.Release("chart");
             handler.Init("other");
 
-            Assert.Equal(new[] { "init chart" }, handler.Calls);
+            Assert.Equal(new[] { "init chart", "init map", "release chart", "release map" }, handler.Calls);
         }
     }
 }
