@@ -48,15 +48,14 @@ namespace EnChartPresentation
 
 		private void OnLoaded(object sender, RoutedEventArgs e)
 		{
-			// In the designer no context is attached, so nothing is initialised.
-			if (DesignerProperties.GetIsInDesignMode(this))
+			// In the designer, or while no context is bound, nothing is initialised.
+			if (DesignerProperties.GetIsInDesignMode(this) || this.Context == null)
 			{
 				return;
 			}
 			this.OnInitialize();
 			base.SizeChanged += this.OnSizeChangedHandler;
 			base.Unloaded += this.OnUnloadedHandler;
-			// Context is used without a null check, although OnInitialize allows it to be null.
 			this.Context.ChartRendered += this.OnRenderHandler;
 			using (List<IChartHandler>.Enumerator enumerator = this.Context.m_handlers.GetEnumerator())
 			{
