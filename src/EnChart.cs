@@ -152,7 +152,7 @@ namespace EnChartPresentation
 			}
 			int width;
 			// A non-zero context size wins; otherwise the control's current layout size is used,
-			// and that may be 0 before layout.
+			// and that may be 0 before layout, when the bitmap waits for the first rendered frame.
 			if (this.Context.Width != 0)
 			{
 				width = this.Context.Width;
@@ -175,7 +175,10 @@ namespace EnChartPresentation
 			// Stretch.None shows the bitmap pixel for pixel without scaling.
 			image.Stretch = Stretch.None;
 			base.Content = this.contentImage;
-			this.checkAndResizeBuffer(width, height);
+			if (width > 0 && height > 0)
+			{
+				this.checkAndResizeBuffer(width, height);
+			}
 			// The native chart is told the size only once it exists.
 			if (this.Context.m_iChart != null)
 			{
