@@ -84,11 +84,11 @@ public class DragHandler : HandlerBase
         else
         {
             var enChart = (EnChart)sender;
-            // Leaving the chart ends the native drag but does not clear isDragging; only a
-            // middle-button release clears it.
             if (isDragging) enChart.Context.DragEnd();
         }
 
+        // Leaving the chart ends the drag, so the next middle-button move begins a fresh one.
+        isDragging = false;
         GC.KeepAlive(this);
     }
 
