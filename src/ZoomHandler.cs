@@ -45,12 +45,10 @@ namespace EnChartPresentation
                 {
                     foreach (object source in sources)
                     {
-                        // The first source that is not exactly an EnChart stops the loop, so
-                        // charts after it do not zoom.
+                        // A source that is not exactly an EnChart is skipped.
                         if (source.GetType() != typeof(EnChart))
                         {
-                            GC.KeepAlive(this);
-                            return;
+                            continue;
                         }
                         EnChart imgEnChart = (EnChart)source;
                         // Only the sign of Delta counts: above zero zooms in, and zero or below
