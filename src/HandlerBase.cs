@@ -24,7 +24,7 @@ namespace EnChartPresentation
 			// afterwards.
 			foreach (object source in this.sources)
 			{
-				this.OnRelease(source);
+				this.Release(source, false);
 			}
 			this.ReleaseSources();
 		}
