@@ -20,14 +20,14 @@ public class CLRViewModel : INotifyPropertyChanged
 	}
 
 	[SpecialName]
-	protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+	protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
 		// A local copy of the delegate means an unsubscribe during the call cannot null the field
 		// while it is being invoked.
 		PropertyChangedEventHandler propertyChanged = this._PropertyChanged;
 		if (propertyChanged != null)
 		{
-			propertyChanged(value0, value1);
+			propertyChanged(sender, e);
 		}
 	}
 

@@ -54,10 +54,10 @@ public class CursorHandler : HandlerBase, INotifyPropertyChanged
     }
 
     [SpecialName]
-    protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+    protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
         var propertyChangedEventHandler = propertyChangedHandler;
-        if (propertyChangedEventHandler != null) propertyChangedEventHandler(value0, value1);
+        if (propertyChangedEventHandler != null) propertyChangedEventHandler(sender, e);
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public class CursorHandler : HandlerBase, INotifyPropertyChanged
             var pos = e.GetPosition(enChart);
             // CursorValue changes only when the conversion succeeds; on failure the previous text
             // stays.
-            if (enChart.Context.XY2LL((float)pos.X, (float)pos.Y, out var latLon)) CursorValue = latLon.ToString();
+            if (enChart.Context.XY2LL((float)pos.X, (float)pos.Y, out var lonLat)) CursorValue = lonLat.ToString();
 
             GC.KeepAlive(this);
         }

@@ -10,7 +10,7 @@ namespace EnChartPresentation
 	{
 		public EncLayerEditor(EncLayer layer)
 		{
-			this.m_iLayer = layer;
+			this.m_layer = layer;
 		}
 
 		/// <summary>
@@ -19,18 +19,18 @@ namespace EnChartPresentation
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool Select(Point target)
 		{
-			if (this.m_iLayer.NativeLayer() == null)
+			if (this.m_layer.NativeLayer() == null)
 			{
 				return false;
 			}
-			return util.NativeSelect(this.m_iLayer.NativeLayer(), (float)target.X, (float)target.Y) == 1;
+			return util.NativeSelect(this.m_layer.NativeLayer(), (float)target.X, (float)target.Y) == 1;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool RemovePoint(Point target)
 		{
 			// Every edit fails quietly when the layer has no native handle.
-			if (this.m_iLayer.NativeLayer() == null)
+			if (this.m_layer.NativeLayer() == null)
 			{
 				return false;
 			}
@@ -40,26 +40,26 @@ namespace EnChartPresentation
 			{
 				return false;
 			}
-			return global::Module1.bpx(this.m_iLayer.NativeLayer()) == 1;
+			return global::Module1.bpx(this.m_layer.NativeLayer()) == 1;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool Remove()
 		{
-			if (this.m_iLayer.NativeLayer() == null)
+			if (this.m_layer.NativeLayer() == null)
 			{
 				return false;
 			}
-			return global::Module1.bpy(this.m_iLayer.NativeLayer()) == 1;
+			return global::Module1.bpy(this.m_layer.NativeLayer()) == 1;
 		}
 
 		public virtual unsafe IChartObjectInfo End()
 		{
-			if (this.m_iLayer.NativeLayer() == null)
+			if (this.m_layer.NativeLayer() == null)
 			{
 				return null;
 			}
-			void* obj = global::Module1.bpz(this.m_iLayer.NativeLayer());
+			void* obj = global::Module1.bpz(this.m_layer.NativeLayer());
 			// The native pointer is wrapped without a null check, so the returned info may hold
 			// null and report uint.MaxValue and ObjType.None.
 			return new EncObjectInfo((IEncLayerObj*)obj);
@@ -75,6 +75,6 @@ namespace EnChartPresentation
 			GC.SuppressFinalize(this);
 		}
 
-		internal EncLayer m_iLayer;
+		internal EncLayer m_layer;
 	}
 }

@@ -50,18 +50,18 @@ namespace EnChartPresentation
                         {
                             continue;
                         }
-                        EnChart imgEnChart = (EnChart)source;
+                        EnChart enChart = (EnChart)source;
                         // Only the sign of Delta counts: above zero zooms in, and zero or below
                         // zooms out, one step each.
-                        if (e.Delta > 0) imgEnChart.Context.ZoomIn(1); else imgEnChart.Context.ZoomOut(1);
+                        if (e.Delta > 0) enChart.Context.ZoomIn(1); else enChart.Context.ZoomOut(1);
                     }
                 }
                 else
                 {
                     // The cast assumes the sender is an EnChart, which holds because OnInit
                     // subscribes only to charts.
-                    EnChart imgEnChart = (EnChart)sender;
-                    if (e.Delta > 0) imgEnChart.Context.ZoomIn(1); else imgEnChart.Context.ZoomOut(1);
+                    EnChart enChart = (EnChart)sender;
+                    if (e.Delta > 0) enChart.Context.ZoomIn(1); else enChart.Context.ZoomOut(1);
                 }
                 GC.KeepAlive(this);
             }
