@@ -122,8 +122,7 @@ public class CursorHandler : HandlerBase, INotifyPropertyChanged
         {
             _cursorValue = value;
             // The name must match the property so bindings refresh.
-            var propertyName = "CursorValue";
-            raise_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            raise_PropertyChanged(this, new PropertyChangedEventArgs("CursorValue"));
         }
     }
 }

@@ -56,9 +56,8 @@ public class DistanceHandler : HandlerBase
         enChart.MouseMove -= OnMoveHandler;
         enChart.MouseLeftButtonDown -= OnAddHandler;
         enChart.MouseRightButtonDown -= OnEndHandler;
-        var pos = new Point(0.0, 0.0);
         // Type 3 falls to the default branch, which removes the measurement in progress.
-        Handler(enChart, 3, pos);
+        Handler(enChart, 3, new Point(0.0, 0.0));
         GC.KeepAlive(this);
     }
 

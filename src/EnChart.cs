@@ -108,19 +108,16 @@ namespace EnChartPresentation
 
 		private void checkAndResizeBuffer(int width, int height)
 		{
-			WriteableBitmap writeableBitmap = this.mWriteableBitmap;
 			// The bitmap is rebuilt only when its size changes, which avoids reallocation on every
 			// call.
-			if (writeableBitmap != null && writeableBitmap.PixelWidth.Equals(width) && this.mWriteableBitmap.PixelHeight.Equals(height))
+			if (this.mWriteableBitmap != null && this.mWriteableBitmap.PixelWidth == width && this.mWriteableBitmap.PixelHeight == height)
 			{
 				return;
 			}
-			PixelFormat bgra = PixelFormats.Bgra32;
 			// The buffer is 32-bit BGRA at 96 DPI, so one device-independent unit equals one
 			// pixel.
-			WriteableBitmap writeableBitmap2 = new WriteableBitmap(width, height, 96.0, 96.0, bgra, null);
-			this.mWriteableBitmap = writeableBitmap2;
-			this.contentImage.Source = writeableBitmap2;
+			this.mWriteableBitmap = new WriteableBitmap(width, height, 96.0, 96.0, PixelFormats.Bgra32, null);
+			this.contentImage.Source = this.mWriteableBitmap;
 		}
 
 		/// <summary>
@@ -170,10 +167,9 @@ namespace EnChartPresentation
 			{
 				height = (int)base.ActualHeight;
 			}
-			Image image = new Image();
-			this.contentImage = image;
+			this.contentImage = new Image();
 			// Stretch.None shows the bitmap pixel for pixel without scaling.
-			image.Stretch = Stretch.None;
+			this.contentImage.Stretch = Stretch.None;
 			base.Content = this.contentImage;
 			if (width > 0 && height > 0)
 			{

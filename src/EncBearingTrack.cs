@@ -22,8 +22,7 @@ public class EncBearingTrack : EncObject
         // value.
         text = 98;
         textSize = 0;
-        var black = Colors.Black;
-        textColor = black;
+        textColor = Colors.Black;
         this.bearing = bearing;
         radius = 0.0f;
         unit = UnitType.M;
@@ -36,8 +35,7 @@ public class EncBearingTrack : EncObject
     {
         text = 98;
         textSize = 0;
-        var black = Colors.Black;
-        textColor = black;
+        textColor = Colors.Black;
         this.bearing = bearing;
         radius = 0.0f;
         unit = UnitType.M;

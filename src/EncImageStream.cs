@@ -27,10 +27,9 @@ namespace EnChartPresentation
         /// </summary>
         private unsafe void ReleaseBuffer()
         {
-            byte* buffer = buf;
-            if (buffer != null)
+            if (buf != null)
             {
-                Marshal.FreeHGlobal((IntPtr)buffer);
+                Marshal.FreeHGlobal((IntPtr)buf);
                 buf = null;
             }
         }

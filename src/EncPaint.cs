@@ -12,15 +12,13 @@ namespace EnChartPresentation
 		public EncPaint()
 		{
 			this.IsStroke = true;
-			Color color = Colors.Red;
-			this.LineColor = color;
+			this.LineColor = Colors.Red;
 			this.StrokeWidth = 1f;
 			this.StrokeType = DrawStyle.Inner;
 			this.StrokeStyle = LineStyle.DashDash;
 			this.UserStrokeStyle = 0;
 			this.IsFill = false;
-			color = Colors.Red;
-			this.FillColor = color;
+			this.FillColor = Colors.Red;
 			this.FillType = DrawStyle.None;
 			this.FillStyle = FillStyle.Hor;
 			this.UserFillStyle = 0;
