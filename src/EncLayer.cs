@@ -169,13 +169,13 @@ namespace EnChartPresentation
 		{
 			// A label is stored as an ordinary object, so RemoveLabel and RemoveObject both apply
 			// to it.
-			return this.AddObject((IChartObject)options);
+			return this.AddObject(options);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool RemoveLabel(EncLabel options)
 		{
-			return this.RemoveObject((IChartObject)options);
+			return this.RemoveObject(options);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

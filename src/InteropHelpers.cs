@@ -32,14 +32,14 @@ internal class InteropHelpers
 		}
 		// Opacity scales alpha and truncates: alpha 200 at opacity 0.5 gives 100; an out-of-range
 		// opacity is treated as 1.0.
-		color.A = Convert.ToByte((uint)((uint)color.A * opacity) & 0xFFu);
+		color.A = Convert.ToByte((uint)(color.A * opacity) & 0xFFu);
 		return ColorToInt(color);
 	}
 
 	internal static uint ColorToInt(Color color)
 	{
 		// Any colour with zero alpha packs to 0, whatever its RGB channels hold.
-		return ((color.A != 0) ? ((uint)((((((int)color.A << 8) | color.R) << 8 | color.G) << 8) | color.B)) : 0u);
+		return color.A != 0 ? (uint)(color.A << 24 | color.R << 16 | color.G << 8 | color.B) : 0u;
 	}
 
 	internal static Color IntToColor(uint color)

@@ -16,14 +16,14 @@ namespace std
 			// A null destination is skipped, but the source is passed through unchecked.
 			if (destination != null)
 			{
-				global::Module1.__ExceptionPtrCopy((void*)destination, (void*)source);
+				global::Module1.__ExceptionPtrCopy(destination, source);
 			}
 		}
 
 		[SpecialName]
 		public unsafe static void _ExceptionPtrDestroy(exception_ptr* target)
 		{
-			global::Module1.__ExceptionPtrDestroy((void*)target);
+			global::Module1.__ExceptionPtrDestroy(target);
 		}
 
 		private long _iPtr;
