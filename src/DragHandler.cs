@@ -70,15 +70,10 @@ public class DragHandler : HandlerBase
     {
         if (IsSyncMode)
         {
-            var enumerator = sources.GetEnumerator();
-            if (enumerator.MoveNext())
+            foreach (var current in sources)
             {
-                do
-                {
-                    var current = enumerator.Current;
-                    // An exact EnChart type is required; other sources are skipped.
-                    if (isDragging && !(current.GetType() != typeof(EnChart))) ((EnChart)current).Context.DragEnd();
-                } while (enumerator.MoveNext());
+                // An exact EnChart type is required; other sources are skipped.
+                if (isDragging && current.GetType() == typeof(EnChart)) ((EnChart)current).Context.DragEnd();
             }
         }
         else
@@ -103,40 +98,34 @@ public class DragHandler : HandlerBase
                     // The first move with the middle button held only starts the drag from the
                     // stored press point; moving begins on the next event.
                     isDragging = true;
-                    var enumerator = sources.GetEnumerator();
-                    if (enumerator.MoveNext())
-                        do
+                    foreach (var current in sources)
+                    {
+                        if (current.GetType() == typeof(EnChart))
                         {
-                            var current = enumerator.Current;
-                            if (!(current.GetType() != typeof(EnChart)))
+                            var enChart = (EnChart)current;
+                            // A chart with no recorded press position gets no DragBegin, but
+                            // isDragging is still set.
+                            if (movePosDict.ContainsKey(enChart))
                             {
-                                var enChart = (EnChart)current;
-                                // A chart with no recorded press position gets no DragBegin, but
-                                // isDragging is still set.
-                                if (movePosDict.ContainsKey(enChart))
-                                {
-                                    var begin = movePosDict[enChart];
-                                    enChart.Context.DragBegin(begin);
-                                }
+                                var begin = movePosDict[enChart];
+                                enChart.Context.DragBegin(begin);
                             }
-                        } while (enumerator.MoveNext());
+                        }
+                    }
                 }
                 else
                 {
-                    var enumerator = sources.GetEnumerator();
-                    if (enumerator.MoveNext())
-                        do
+                    foreach (var current in sources)
+                    {
+                        if (current.GetType() == typeof(EnChart))
                         {
-                            var current = enumerator.Current;
-                            if (!(current.GetType() != typeof(EnChart)))
-                            {
-                                var enChart = (EnChart)current;
-                                // Each chart gets the cursor position relative to itself, so
-                                // charts of different sizes receive different coordinates.
-                                var mousePos = e.GetPosition(enChart);
-                                enChart.Context.DragMove(mousePos);
-                            }
-                        } while (enumerator.MoveNext());
+                            var enChart = (EnChart)current;
+                            // Each chart gets the cursor position relative to itself, so
+                            // charts of different sizes receive different coordinates.
+                            var mousePos = e.GetPosition(enChart);
+                            enChart.Context.DragMove(mousePos);
+                        }
+                    }
                 }
             }
             else
@@ -168,20 +157,17 @@ public class DragHandler : HandlerBase
         {
             if (IsSyncMode)
             {
-                var enumerator = sources.GetEnumerator();
-                if (enumerator.MoveNext())
-                    do
+                foreach (var current in sources)
+                {
+                    if (current.GetType() == typeof(EnChart))
                     {
-                        var current = enumerator.Current;
-                        if (!(current.GetType() != typeof(EnChart)))
-                        {
-                            var enChart = (EnChart)current;
-                            var pos = e.GetPosition(enChart);
-                            // Stores the press point for every synced chart, overwriting any
-                            // earlier press.
-                            movePosDict[enChart] = pos;
-                        }
-                    } while (enumerator.MoveNext());
+                        var enChart = (EnChart)current;
+                        var pos = e.GetPosition(enChart);
+                        // Stores the press point for every synced chart, overwriting any
+                        // earlier press.
+                        movePosDict[enChart] = pos;
+                    }
+                }
             }
             else
             {
@@ -202,13 +188,10 @@ public class DragHandler : HandlerBase
             isDragging = false;
             if (IsSyncMode)
             {
-                var enumerator = sources.GetEnumerator();
-                if (enumerator.MoveNext())
-                    do
-                    {
-                        var current = enumerator.Current;
-                        if (!(current.GetType() != typeof(EnChart))) ((EnChart)current).Context.DragEnd();
-                    } while (enumerator.MoveNext());
+                foreach (var current in sources)
+                {
+                    if (current.GetType() == typeof(EnChart)) ((EnChart)current).Context.DragEnd();
+                }
             }
             else
             {

@@ -57,17 +57,9 @@ namespace EnChartPresentation
 			base.SizeChanged += this.OnSizeChangedHandler;
 			base.Unloaded += this.OnUnloadedHandler;
 			this.Context.ChartRendered += this.OnRenderHandler;
-			using (List<IChartHandler>.Enumerator enumerator = this.Context.m_handlers.GetEnumerator())
+			foreach (IChartHandler chartHandler in this.Context.m_handlers)
 			{
-				if (enumerator.MoveNext())
-				{
-					do
-					{
-						IChartHandler chartHandler = enumerator.Current;
-						chartHandler.Init(this);
-					}
-					while (enumerator.MoveNext());
-				}
+				chartHandler.Init(this);
 			}
 		}
 
@@ -76,17 +68,9 @@ namespace EnChartPresentation
 			base.Unloaded -= this.OnUnloadedHandler;
 			base.SizeChanged -= this.OnSizeChangedHandler;
 			this.Context.ChartRendered -= this.OnRenderHandler;
-			using (List<IChartHandler>.Enumerator enumerator = this.Context.m_handlers.GetEnumerator())
+			foreach (IChartHandler chartHandler in this.Context.m_handlers)
 			{
-				if (enumerator.MoveNext())
-				{
-					do
-					{
-						IChartHandler chartHandler = enumerator.Current;
-						chartHandler.Release(this);
-					}
-					while (enumerator.MoveNext());
-				}
+				chartHandler.Release(this);
 			}
 		}
 
