@@ -12,7 +12,7 @@ namespace EnChartPresentation
 			this.unit = UnitType.Km;
 			// Position defaults to 0,0 and radius, start and sweep to zero, so an arc built
 			// without setting them has no extent.
-			this.longitude = (this.latitude = 0.0);
+			this.longitude = this.latitude = 0.0;
 		}
 
 		public float radius;

@@ -8,8 +8,8 @@ namespace EnChartPresentation
 		{
 			// Radii and rotation default to zero, and the unit defaults to metres rather than the
 			// kilometres used by EncArc.
-			this.bearing = (this.dist = 0.0);
-			this.rad_w = (this.rad_h = 0f);
+			this.bearing = this.dist = 0.0;
+			this.rad_w = this.rad_h = 0f;
 			this.unit = UnitType.M;
 			this.rot = 0f;
 		}

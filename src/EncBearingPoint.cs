@@ -8,7 +8,7 @@ namespace EnChartPresentation
 		{
 			// The default marker is a 5-unit rectangle measured in metres.
 			this.Ext = PointExt.Rect;
-			this.bearing = (this.distance = 0.0);
+			this.bearing = this.distance = 0.0;
 			this.size = 5f;
 			this.unit = UnitType.M;
 		}

@@ -10,8 +10,8 @@ namespace EnChartPresentation
 			// kind of sector.
 			this.sectorType = SectorObjType.Sector;
 			this.radius = 0f;
-			this.rad_i = (this.rad_o = 0f);
-			this.start = (this.sweep = 0f);
+			this.rad_i = this.rad_o = 0f;
+			this.start = this.sweep = 0f;
 			this.unit = UnitType.M;
 			this.bearing = 0.0;
 			this.dist = 0.0;
